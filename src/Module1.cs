@@ -379,6 +379,27 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     internal static extern void _Init_thread_lock();
 
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    [DllImport("KERNEL32.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "TerminateProcess", SetLastError = true)]
+    internal static extern unsafe int TerminateProcess(void* p0, uint p1);
+
+    [DllImport("d3d12.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "D3D12CreateDevice", SetLastError = true)]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe int D3D12CreateDevice(void* p0, int p1, Guid* p2, void** p3);
+
+    [DllImport("d3d11.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "D3D11CreateDevice", SetLastError = true)]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static extern unsafe int D3D11CreateDevice(void* p0, int p1, void* p2, uint p3, int* p4, uint p5, uint p6, ID3D11Device** p7, int* p8, ID3D11DeviceContext** p9);
+
+    [STAThread]
+    internal static void Main()
+    {
+        Application.Run(new uBenchmark.benchmark_window());
+    }
+
     internal static unsafe int is_proc_wait_success(void** h, uint* time_to_wait)
     {
         int result;
@@ -391,6 +412,20 @@ internal partial class Module1
             result = 0;
         }
         return result;
+    }
+
+    // Waits in slices of time_to_wait ms until the game's process has ended (a wait of 0 ms then
+    // answers 0); a stop request ends the game. A failed wait gives up.
+    internal static unsafe void wait_for_process(_PROCESS_INFORMATION* proc_info, bool* is_stopped)
+    {
+        uint time_to_wait = 100;
+        while (is_proc_wait_success(&proc_info->hProcess, &time_to_wait) != 0 && WaitForSingleObject(proc_info->hProcess, 0) != 0)
+        {
+            if (*is_stopped)
+            {
+                TerminateProcess(proc_info->hProcess, 1);
+            }
+        }
     }
 
     internal static unsafe void vk(bu* buffer)
@@ -421,6 +456,55 @@ internal partial class Module1
     internal static unsafe void vw(stub_DirectX12* stub)
     {
         vu(stub);
+    }
+
+    // DirectX 12 check: 0 when Direct3D 12 makes a device (feature level 11_0) on the default
+    // adapter, else its error code.
+    internal static unsafe int vx()
+    {
+        stub_DirectX12 stub = default;
+        Guid iid = new Guid("189819f1-1db6-4b57-be54-1821339b85f7"); // IID_ID3D12Device
+        ID3D12Device* device = null;
+        int status = D3D12CreateDevice(null, 0xb000, &iid, wq(&device));
+        wc(&stub._device, device);
+        vw(&stub);
+        return status < 0 ? status : 0;
+    }
+
+    // DirectX 11 check: 0 when Direct3D 11 makes a hardware device on the default adapter, else its
+    // error code.
+    internal static unsafe int vr()
+    {
+        stub_DX11 stub = default;
+        ID3D11Device* device = null;
+        ID3D11DeviceContext* context = null;
+        int status = D3D11CreateDevice(null, 1, null, 0, null, 0, 7, &device, null, &context);
+        wk(&stub._device, device);
+        wi(&stub._context, context);
+        vq(&stub);
+        return status < 0 ? status : 0;
+    }
+
+    internal static unsafe void vu(stub_DirectX12* stub)
+    {
+        com_release((void**)&stub->_device);
+    }
+
+    internal static unsafe void vo(stub_DX11* stub)
+    {
+        com_release((void**)&stub->_context);
+        com_release((void**)&stub->_device);
+    }
+
+    // Releases the COM interface a holder keeps (IUnknown::Release, slot 2 of its vtable) and
+    // empties the holder.
+    private static unsafe void com_release(void** holder)
+    {
+        if (*holder != null)
+        {
+            ((delegate* unmanaged[Stdcall]<void*, uint>)(*(void***)*holder)[2])(*holder);
+            *holder = null;
+        }
     }
 
     internal static unsafe d3d_api_checker* wa(d3d_api_checker* dac)

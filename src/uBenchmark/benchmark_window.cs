@@ -35,6 +35,11 @@ public partial class benchmark_window : Form {
 	private string _path_tmp_b_res;
 	private string _path_tmp_b_param;
 
+	// the game's benchmark mode, started from the launcher's folder
+	private const string game_exe = "bench_game.exe";
+	// the wait box's thread; one box serves every preset of a run while it is open
+	private System.Threading.Thread _wait_box;
+
 	private static string[] vsync_names = new string[] { "Off", "Half", "Full" };
 	private static string[] rtx_names = new string[] { "Off", "High", "Ultra" };
 	private static string[] dx_names = new string[] { "DirectX 9", "DirectX 10", "DirectX 11", "DirectX 12" };
@@ -157,6 +162,60 @@ public partial class benchmark_window : Form {
 			this.btnDeletePreset.Enabled = false;
 			this.btnSavePreset.Enabled = false;
 		}
+	}
+
+	/// <summary>
+	/// Fills the lists with what this machine supports: DirectX from _min_api (DirectX 11) to the
+	/// newest the GPU answers, the display's modes once each by ascending area, the benchmark's one
+	/// scene. Then the built-in presets and, when "Load last presets on start" is on, the preset
+	/// files remembered at the last close (one that no longer loads is skipped). Edits mark presets
+	/// unsaved only from here on.
+	/// </summary>
+	unsafe private void benchmark_window_Load(object sender, EventArgs e) {
+		d3d_api_checker dac;
+		this._min_api = 2U;
+		this._top_api = Module1.vn(Module1.wa(&dac));
+		fill_list(this.cbDirectX, dx_names, this._min_api, this._top_api);
+		fill_list(this.cbSSAA, ssaa_names, 0, (uint)ssaa_names.Length - 1);
+		fill_list(this.cbRtx, rtx_names, 0, (uint)rtx_names.Length - 1);
+		fill_list(this.cbVSync, vsync_names, 0, (uint)vsync_names.Length - 1);
+		this.cbScene.Items.Add("Benchmark");
+		var modes = new List<params_resolution>();
+		var mode = new _devicemodeW();
+		mode.dmSize = (ushort)sizeof(_devicemodeW);
+		for (uint x = 0; Module1.EnumDisplaySettingsW(null, x, &mode) != 0; x++) {
+			uint width = mode.dmPelsWidth, height = mode.dmPelsHeight;
+			if (!modes.Exists(m => m._res_width == width && m._res_height == height))
+				modes.Add(new params_resolution(width, height, 0));
+		}
+		modes.Sort((a, b) => a._res_val.CompareTo(b._res_val));
+		for (int x = 0; x < modes.Count; x++) {
+			modes[x]._res_index = (uint)x;
+			this.cbResolution.Items.Add(modes[x]);
+		}
+		this.load_default_presets();
+		this.chkLoadLast.Checked = Convert.ToBoolean(Registry.GetValue(registry_key, "LoadLast", false));
+		this.chkSaveOnExit.Checked = Convert.ToBoolean(Registry.GetValue(registry_key, "AutoSaveChanges", false));
+		if (this._load_last_preset && Registry.GetValue(registry_key, "Presets", null) is string[] files) {
+			foreach (var file in files) {
+				var b = new bench_params();
+				if (!b.load(file))
+					continue;
+				this.check_supported_api_and_resolutions(b);
+				this.lbPresets.Items.Add(b);
+			}
+		}
+		this.lbPresets.SelectedIndex = 0;
+		this._form_loaded = true;
+	}
+
+	/// <summary>
+	/// Adds one entry per name from first to last: its value is the name's index, _res_index its
+	/// place in the list.
+	/// </summary>
+	private static void fill_list(ComboBox cb, string[] names, uint first, uint last) {
+		for (var v = first; v <= last; v++)
+			cb.Items.Add(new params_base { _res_val = v, _res_index = v - first, _res_name = names[v] });
 	}
 
 	/// <summary>
@@ -385,6 +444,90 @@ public partial class benchmark_window : Form {
 		return br_m.ToBenchmarksResults(b);
 	}
 
+	/// <summary>
+	/// Runs the selected preset (selected_only) or every listed preset in order in the game's
+	/// benchmark mode, with the window disabled. Each run waits for the game's two result files or
+	/// for OK in the wait box, which stops the game and the rest of the list. A preset's results go
+	/// to the folder Module1.save_bench_results names; the report of all presets run is written to
+	/// the results folder under the user's documents and opened. The last three arguments are not
+	/// used (the buttons pass null, false and an empty string).
+	/// </summary>
+	unsafe private void run_benchmark_list(bool selected_only, object presets_list, bool silent, string report_path) {
+		var presets = new List<bench_params>();
+		foreach (bench_params b in this.lbPresets.Items)
+			if (!selected_only || ReferenceEquals(b, this.lbPresets.SelectedItem))
+				presets.Add(b);
+		var game = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, game_exe);
+		this._path_tmp_b_res = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "benchmark_results.txt");
+		this._path_tmp_b_param = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "benchmark_params.mbcfg");
+		var documents = stackalloc char[260];
+		Module1.SHGetSpecialFolderPathW(null, documents, 5, 1); // CSIDL_PERSONAL
+		var results_dir = new string(documents) + "\\Benchmark Results\\" + DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss");
+		var report = string.Empty;
+		this.ui_state_change(0);
+		try {
+			foreach (var preset in presets) {
+				var bp = preset;
+				this._is_wait_wnd_finished = false;
+				var stopped = false;
+				var pi = new _PROCESS_INFORMATION();
+				var si = new _STARTUPINFOA();
+				si.cb = (uint)sizeof(_STARTUPINFOA);
+				var command = "\"" + game + "\" -benchmark \"" + this._path_tmp_b_res + "\" \"" + this._path_tmp_b_param + "\" \"" + string.Join("\" \"", bp.mbcfg_lines()) + "\"";
+				fixed (byte* app = ansi(game), line = ansi(command))
+					if (Module1.CreateProcessA((sbyte*)app, (sbyte*)line, null, null, 0, 0, null, null, &si, &pi) == 0)
+						break;
+				var helper = new thread_helper { _proc_info = &pi, _is_stopped = &stopped };
+				var exe = new System.Threading.Thread(Module1.thread_wait_for_exe);
+				exe.Start(helper);
+				var results = new System.Threading.Thread(this.thread_wait_for_results);
+				results.Start();
+				if (this._wait_box == null || !this._wait_box.IsAlive) {
+					this._wait_box = new System.Threading.Thread(this.thread_wait_for_lock_ui) { IsBackground = true };
+					this._wait_box.Start();
+				}
+				while (results.IsAlive && exe.IsAlive)
+					pump_events();
+				// No result files now means OK was pressed or the game ended without them.
+				stopped = this.is_results_files_exists() == 0;
+				this._is_wait_wnd_finished = true;
+				while (exe.IsAlive)
+					pump_events();
+				Module1.CloseHandle(pi.hProcess);
+				Module1.CloseHandle(pi.hThread);
+				benchmarks_results br;
+				if (stopped || helper._is_finished == 0 || !this.deserialize_engine_res(ref bp, &br))
+					break;
+				var native = new benchmark_params { _dx_api = bp._dx_api._res_val, _res_width = bp._resolution._res_width, _res_height = bp._resolution._res_height, _ssaa = bp._ssaa._res_val, _rtx = bp._rtx._res_val, _vsync = bp._vsync._res_val, _quality = bp._quality, _texture_filtering = bp._texture_filtering, _tesselation = bp._tesselation, _physx = bp._physx, _dlss = bp._dlss, _blur_level = bp._blur_level, _fur = bp._fur, _shading_rate = bp._shading_rate };
+				fixed (char* name = bp._name)
+				fixed (byte* folder = ansi(results_dir + "\\results")) {
+					native._name = name;
+					Module1.save_bench_results(bp._runs, &br, &native, (sbyte*)folder);
+				}
+				report += this.create_html_preset_report(bp, &br, results_dir + "\\results_" + bp._name) + "</table></div></div></body>";
+				System.Runtime.InteropServices.Marshal.FreeHGlobal((IntPtr)br._runs);
+			}
+			if (report.Length == 0)
+				return;
+			this.pbReportBackground.Image.Save(results_dir + "\\report_background.jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
+			System.IO.File.WriteAllText(results_dir + "\\report.html", this.create_html_header() + report + "</html>");
+			fixed (byte* open = ansi("open"), file = ansi(results_dir + "\\report.html"))
+				Module1.ShellExecuteA(null, (sbyte*)open, (sbyte*)file, null, null, 1);
+		} finally {
+			this.ui_state_change(1);
+		}
+	}
+
+	private static void pump_events() {
+		Application.DoEvents();
+		Module1.Sleep(50);
+	}
+
+	// a zero-terminated copy of text in the system's code page, for Windows' "A" functions
+	private static byte[] ansi(string text) {
+		return System.Text.Encoding.Default.GetBytes(text + "\0");
+	}
+
 	private string create_html_header() {
 		return "<!DOCTYPE html PUBLIC \"-//W3C//DTD XHTML 1.0 Transitional//EN\" \"http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd\">" + "<html xmlns=\"http://www.w3.org/1999/xhtml\">" + "<head>" + "<meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\" />" + "<title>Metro Exodus Benchmark Results</title>" + "<style type=\"text/css\">" + "body {font: 100% Verdana, Arial, Helvetica, sans-serif; background: url(report_background.jpg) #000000 no-repeat center top; margin: 0; padding: 0; text-align: center; color: #FFF; }" + ".centeredcolumn #container {width: 1004px; margin: 0 auto; padding-top: 140px; text-align: left; }" + ".centeredcolumn #content {padding-top: 10px; padding-right: 100px; padding-bottom: 0; padding-left: 20px; }" + "table.sample {border-width: 0px; border-spacing:; border-style: none; border-color: black; border-collapse: collapse; background-color: black; margin-left:auto; margin-right:auto; text-align:center; }" + "table.sample th {border-width: 2px; padding: 7px; border-style: solid; border-color: black; background-color: white; -moz-border-radius:; }" + "table.sample td {border-width: 2px; padding: 7px; border-style: solid; border-color: black; background-color: white; -moz-border-radius:; text-align:left; }" + "</style>" + "</head>";
 	}
@@ -427,7 +570,7 @@ public partial class benchmark_window : Form {
 				l._res_vec[(int)f] = time_min_local;
 			avg_fps += res._res_vec[(int)f];
 		}
-		var avg_fps_status = avg_fps / (uint)(res._res_vec.Count - 25);
+		var avg_fps_status = avg_fps / (uint)(res._res_vec.Count - 50);
 		res._time_avg = avg_fps_status;
 	}
 
@@ -438,6 +581,37 @@ public partial class benchmark_window : Form {
 		save_res_for_graph(b, folder_path);
 		// save report
 		create_html_run_report(bp_src, b, folder_path);
+	}
+
+	/// <summary>
+	/// Makes each run's folder (path\run_N) for its graph and CSV.
+	/// </summary>
+	unsafe private static void save_res_for_graph(benchmarks_results* b, string path) {
+		for (uint run = 0; run < b->size(); run++)
+			System.IO.Directory.CreateDirectory(path + "\\run_" + (run + 1));
+	}
+
+	/// <summary>
+	/// Writes each run's CSV and graph into dir\run_N (create_svg_and_csv; the graph's top is the
+	/// fastest frame's FPS, its length the run's time) and returns the report rows of the runs:
+	/// average, minimum and maximum FPS from prepare_res_percentile, and the graph.
+	/// </summary>
+	unsafe private static string create_html_run_report(bench_params bp, benchmarks_results* br, string dir) {
+		var ci = new System.Globalization.CultureInfo("en-US");
+		var rows = string.Empty;
+		for (uint run = 0; run < br->size(); run++) {
+			var res = new percentile_helper { _res_vec = new List<uint>() };
+			var bench_time = 0.0f;
+			for (var f = 0UL; f < br->at(run)->_size; f++) {
+				res._res_vec.Add(br->at(run)->_offset_of_timing[(int)f]);
+				bench_time += (float)(br->at(run)->_offset_of_timing[(int)f] / 1000000.0);
+			}
+			prepare_res_percentile(ref res);
+			var max_fps = (uint)Math.Ceiling(Module1.fps_float(1, res._res_vec[0]));
+			create_svg_and_csv(bp, br, dir + "\\run_" + (run + 1), max_fps, bench_time, run);
+			rows += "<tr style=\"color: Black;\"><td>Run " + (run + 1) + "</td><td>Average FPS: " + Module1.fps_float(1, res._time_avg).ToString("0.0", ci) + "; Minimum FPS: " + Module1.fps_float(1, res._time_max).ToString("0.0", ci) + "; Maximum FPS: " + Module1.fps_float(1, res._time_min).ToString("0.0", ci) + "<br /><img src=\"" + System.IO.Path.GetFileName(dir) + "/run_" + (run + 1) + "/res_svg.svg\" width=\"720\" alt=\"Run " + (run + 1) + "\" /></td></tr>";
+		}
+		return rows;
 	}
 
 	/// <summary>
@@ -528,9 +702,9 @@ public partial class benchmark_window : Form {
 				// takes its reciprocal as FPS.
 				var time = (float)((uint)br->at(run)->_offset_of_timing[(int)index] / 1000000.0);
 				var fps = (float)(1.0 / time);
-				// write first plot as is - this will draw long line
+				// the first point starts the line at the left edge, at the same height scale as the others
 				if (i == 25U) {
-					pathString = " M " + Convert.ToString(400, ci) + " " + Convert.ToString(fps * yConvertFactor, ci) + " L ";
+					pathString = " M " + Convert.ToString(400, ci) + " " + Convert.ToString(2720.0f - fps * yConvertFactor, ci) + " L ";
 				} else {
 					l += time;
 					pathString += Convert.ToString(l * xConvertFactor + 400, ci) + " " + Convert.ToString(2720.0f - fps * yConvertFactor, ci) + " ";
@@ -1261,8 +1435,7 @@ public partial class benchmark_window : Form {
 	/// Otherwise it needs Yes.
 	/// </summary>
 	private void btnRunBenchmark_Click(object sender, EventArgs e) {
-		var answer = MessageBox.Show("You have selected multiple presets to run in sequence and this might take a while.\nDo you really want to start?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
-		if (this.lbPresets.Items.Count == 1 || answer == DialogResult.Yes)
+		if (this.lbPresets.Items.Count == 1 || MessageBox.Show("You have selected multiple presets to run in sequence and this might take a while.\nDo you really want to start?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
 			this.run_benchmark_list(false, null, false, string.Empty);
 	}
 
@@ -1309,6 +1482,27 @@ public partial class benchmark_window : Form {
 			this.update_selected_preset();
 			return;
 		}
+		this.lbPresets.Items.Add(b);
+		this.lbPresets.SelectedIndex = this.lbPresets.Items.Count - 1;
+	}
+
+	/// <summary>
+	/// Adds an unsaved preset with a new preset's defaults on this machine's newest API and
+	/// resolution, and selects it.
+	/// </summary>
+	private void btnNewPreset_Click(object sender, EventArgs e) {
+		var b = new bench_params("New preset " + (this.lbPresets.Items.Count + 1), (params_base)this.cbDirectX.Items[this.cbDirectX.Items.Count - 1]);
+		this.check_supported_api_and_resolutions(b);
+		this.lbPresets.Items.Add(b);
+		this.lbPresets.SelectedIndex = this.lbPresets.Items.Count - 1;
+	}
+
+	/// <summary>
+	/// Adds an unsaved copy of the selected preset, named after it, and selects it.
+	/// </summary>
+	private void btnClonePreset_Click(object sender, EventArgs e) {
+		var a = (bench_params)this.lbPresets.Items[this.lbPresets.SelectedIndex];
+		var b = new bench_params(a._name + " copy", a._resolution, a._ssaa, a._dx_api, a._rtx, a._vsync, a._quality, a._texture_filtering, a._tesselation, a._physx, a._dlss, a._blur_level, a._fur, a._shading_rate, a._scene, a._runs);
 		this.lbPresets.Items.Add(b);
 		this.lbPresets.SelectedIndex = this.lbPresets.Items.Count - 1;
 	}
