@@ -509,7 +509,8 @@ public partial class benchmark_window : Form {
 			}
 			if (report.Length == 0)
 				return;
-			this.pbReportBackground.Image.Save(results_dir + "\\report_background.jpg", System.Drawing.Imaging.ImageFormat.Jpeg);
+			using (var background = System.IO.File.Create(results_dir + "\\report_background.jpg"))
+				this.pbReportBackground.Image.Save(background, System.Drawing.Imaging.ImageFormat.Jpeg);
 			System.IO.File.WriteAllText(results_dir + "\\report.html", this.create_html_header() + report + "</html>");
 			fixed (byte* open = ansi("open"), file = ansi(results_dir + "\\report.html"))
 				Module1.ShellExecuteA(null, (sbyte*)open, (sbyte*)file, null, null, 1);
