@@ -452,7 +452,7 @@ public partial class benchmark_window : Form {
 	/// the results folder under the user's documents and opened. The last three arguments are not
 	/// used (the buttons pass null, false and an empty string).
 	/// </summary>
-	unsafe private void run_benchmark_list(bool selected_only, object presets_list, bool silent, string report_path) {
+	unsafe private void run_benchmark_list(bool selected_only, object reserved, bool reserved_flag, string reserved_text) {
 		var presets = new List<bench_params>();
 		foreach (bench_params b in this.lbPresets.Items)
 			if (!selected_only || ReferenceEquals(b, this.lbPresets.SelectedItem))
