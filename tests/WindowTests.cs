@@ -72,6 +72,7 @@ public class WindowTests {
 	[Fact]
 	public void Remembered_presets_come_back_at_the_next_start() {
 		var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".mbcfg");
+		Microsoft.Win32.Registry.SetValue(TestWindow.registry_key, "Presets", new string[0]);
 		try {
 			using (var w = TestWindow.open(load_last: true)) {
 				w.control<Button>("btnNewPreset").PerformClick();
