@@ -463,6 +463,9 @@ public partial class benchmark_window : Form {
 		var documents = stackalloc char[260];
 		Module1.SHGetSpecialFolderPathW(null, documents, 5, 1); // CSIDL_PERSONAL
 		var results_dir = new string(documents) + "\\Benchmark Results\\" + DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss");
+		// each preset's folder is this path, "_" and its name (Module1.save_bench_results)
+		var results_path = results_dir + "\\results";
+		var report_file = results_dir + "\\report.html";
 		var report = string.Empty;
 		this.ui_state_change(0);
 		try {
@@ -500,19 +503,19 @@ public partial class benchmark_window : Form {
 					break;
 				var native = new benchmark_params { _dx_api = bp._dx_api._res_val, _res_width = bp._resolution._res_width, _res_height = bp._resolution._res_height, _ssaa = bp._ssaa._res_val, _rtx = bp._rtx._res_val, _vsync = bp._vsync._res_val, _quality = bp._quality, _texture_filtering = bp._texture_filtering, _tesselation = bp._tesselation, _physx = bp._physx, _dlss = bp._dlss, _blur_level = bp._blur_level, _fur = bp._fur, _shading_rate = bp._shading_rate };
 				fixed (char* name = bp._name)
-				fixed (byte* folder = ansi(results_dir + "\\results")) {
+				fixed (byte* folder = ansi(results_path)) {
 					native._name = name;
 					Module1.save_bench_results(bp._runs, &br, &native, (sbyte*)folder);
 				}
-				report += this.create_html_preset_report(bp, &br, results_dir + "\\results_" + bp._name) + "</table></div></div></body>";
+				report += this.create_html_preset_report(bp, &br, results_path + "_" + bp._name) + "</table></div></div></body>";
 				System.Runtime.InteropServices.Marshal.FreeHGlobal((IntPtr)br._runs);
 			}
 			if (report.Length == 0)
 				return;
 			using (var background = System.IO.File.Create(results_dir + "\\report_background.jpg"))
 				this.pbReportBackground.Image.Save(background, System.Drawing.Imaging.ImageFormat.Jpeg);
-			System.IO.File.WriteAllText(results_dir + "\\report.html", this.create_html_header() + report + "</html>");
-			fixed (byte* open = ansi("open"), file = ansi(results_dir + "\\report.html"))
+			System.IO.File.WriteAllText(report_file, this.create_html_header() + report + "</html>");
+			fixed (byte* open = ansi("open"), file = ansi(report_file))
 				Module1.ShellExecuteA(null, (sbyte*)open, (sbyte*)file, null, null, 1);
 		} finally {
 			this.ui_state_change(1);
