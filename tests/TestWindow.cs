@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -7,7 +8,7 @@ using uBenchmark;
 
 // The real window as a user meets it, and what the tests need to reach inside it.
 internal static class TestWindow {
-	internal const string registry_key = "HKEY_CURRENT_USER\\Software\\nortaTro\\Metro Exodus\\Benchmark";
+	internal static readonly string registry_key = (string)typeof(benchmark_window).GetField("registry_key", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
 	internal static benchmark_window open(bool load_last = false) {
 		Registry.SetValue(registry_key, "LoadLast", load_last);
@@ -42,21 +43,31 @@ internal static class TestWindow {
 	}
 
 	/// <summary>
-	/// Clicks the button whose text is answer on every "Warning" box that opens while action runs,
-	/// and returns how many there were.
+	/// Clicks the button whose text is answer on every box or file dialog titled title that opens
+	/// while action runs, after typing file into a file dialog's name box, and returns how many
+	/// boxes were answered (one may be clicked again until it closes). A box without that button is
+	/// closed unanswered.
 	/// </summary>
-	internal static int answering(string answer, Action action) {
-		var asked = 0;
+	internal static int answering(string answer, Action action, string title = "Warning", string file = null) {
+		var open_before = Application.OpenForms.Cast<Form>().ToList();
+		var asked = new HashSet<Form>();
 		using (var timer = new Timer { Interval = 200 }) {
 			timer.Tick += (s, e) => {
-				foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Text == "Warning").ToList()) {
-					asked++;
-					box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer).PerformClick();
+				foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Text == title && !open_before.Contains(f)).ToList()) {
+					if (file != null)
+						box.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+					var button = box.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == answer);
+					if (button == null) {
+						box.Close();
+						continue;
+					}
+					asked.Add(box);
+					button.PerformClick();
 				}
 			};
 			timer.Start();
 			action();
 		}
-		return asked;
+		return asked.Count;
 	}
 }
