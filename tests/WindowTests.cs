@@ -50,6 +50,12 @@ public class WindowTests {
 	public void Edit_marks_only_a_non_default_preset_unsaved() {
 		var file = Path.GetTempFileName();
 		using (var w = TestWindow.open()) {
+			w.select("RTX");
+			w.control<ComboBox>("cbDirectX").SelectedIndex = 0;
+			foreach (var off in new[] { w.control<ComboBox>("cbDlss"), w.control<ComboBox>("cbRtx") }) {
+				Assert.Equal("Off", off.SelectedItem.ToString());
+				Assert.False(off.Enabled);
+			}
 			w.select("Extreme");
 			Assert.False(w.control<Button>("btnSavePreset").Enabled);
 			Assert.False(w.control<Button>("btnDeletePreset").Enabled);
@@ -66,6 +72,53 @@ public class WindowTests {
 			Assert.False(copy._saved);
 			Assert.Equal(5u, copy._runs);
 			Assert.True(w.control<Button>("btnSavePreset").Enabled);
+		}
+	}
+
+	[Fact]
+	public void Save_writes_an_edited_preset_to_the_chosen_file() {
+		var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".mbcfg");
+		using (var w = TestWindow.open()) {
+			w.control<Button>("btnNewPreset").PerformClick();
+			w.control<NumericUpDown>("numRuns").Value = 4;
+			Assert.Equal(1, TestWindow.answering("Save", () => w.control<Button>("btnSavePreset").PerformClick(), "Save As", file));
+			var written = new bench_params();
+			Assert.True(written.load(file));
+			Assert.NotEqual(0, written.op_Equality(w.selected()));
+			Assert.Equal(4u, written._runs);
+			Assert.False(w.control<Button>("btnSavePreset").Enabled);
+		}
+	}
+
+	[Fact]
+	public void Open_warns_of_an_equal_preset_replaces_one_of_the_same_name_and_adds_a_new_one() {
+		var file = Path.GetTempFileName();
+		using (var w = TestWindow.open()) {
+			w.select("Ultra");
+			w.control<Button>("btnClonePreset").PerformClick();
+			var listed = w.selected();
+			Assert.True(listed.save(file));
+			// the file chosen in the Open dialog, and how many warnings were answered with answer
+			Func<string, int> open = answer => TestWindow.answering(answer, () => TestWindow.answering("Open", () => w.control<Button>("btnOpenPreset").PerformClick(), "Open", file));
+			var other = new bench_params();
+			other.load(file);
+			other._runs = 7;
+
+			Assert.Equal(1, open("OK"));
+			Assert.Equal(7, w.presets().Items.Count);
+			Assert.Equal(1u, listed._runs);
+
+			Assert.True(other.save(file));
+			Assert.Equal(1, open("Yes"));
+			Assert.Equal(7, w.presets().Items.Count);
+			Assert.NotEqual(0, listed.op_Equality(other));
+
+			other._name = "Opened";
+			Assert.True(other.save(file));
+			Assert.Equal(0, open("Yes"));
+			Assert.Equal(8, w.presets().Items.Count);
+			Assert.Equal("Opened", w.selected()._name);
+			Assert.Equal(7u, w.selected()._runs);
 		}
 	}
 
