@@ -80,6 +80,33 @@ public class RunTests {
 		Assert.Single(Directory.GetDirectories(Path.Combine(docs, "Benchmark Results")));
 	}
 
+	// whether a game the stand-in started (mono bench_game.exe) is running
+	private static bool game_running() {
+		foreach (var process in Directory.GetDirectories("/proc")) {
+			try {
+				if (File.ReadAllText(Path.Combine(process, "cmdline")).Contains("bench_game.exe"))
+					return true;
+			} catch (Exception) {
+			}
+		}
+		return false;
+	}
+
+	[Fact]
+	public void Ok_in_the_wait_box_ends_the_game_and_the_rest_of_the_list() {
+		var docs = documents();
+		using (var w = TestWindow.open()) {
+			keep_only(w, "Normal", "Low");
+			w.presets().Items.Cast<bench_params>().First()._runs = 20;
+			var stops = TestWindow.answering("OK", () => Assert.Equal(1, TestWindow.answering("Yes", () => w.control<Button>("btnRunAll").PerformClick())), "Benchmark. Please Wait");
+			Assert.Equal(1, stops);
+		}
+		Assert.False(game_running());
+		// the game was ended before it could leave its results
+		Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), "benchmark_results.txt")));
+		Assert.False(Directory.Exists(Path.Combine(docs, "Benchmark Results")));
+	}
+
 	[Fact]
 	public void Percentile_clamps_to_1_and_99_percent_and_averages_the_trimmed_samples() {
 		var res = new percentile_helper { _res_vec = Enumerable.Range(1, 100).Reverse().Select(v => (uint)v).ToList() };
