@@ -116,6 +116,10 @@ public class RunTests {
 		Assert.Equal(2u, res._time_min);
 		Assert.Equal(100u, res._time_max);
 		Assert.Equal(50u, res._time_avg);
+		// too few samples to trim: all of them are averaged
+		args = new object[] { new percentile_helper { _res_vec = Enumerable.Range(1, 50).Select(v => (uint)v).ToList() } };
+		TestWindow.call(typeof(benchmark_window), null, "prepare_res_percentile", args);
+		Assert.Equal(25u, ((percentile_helper)args[0])._time_avg);
 		Assert.Throws<ArgumentOutOfRangeException>(() => TestWindow.call(typeof(benchmark_window), null, "prepare_res_percentile", new object[] { new percentile_helper { _res_vec = new List<uint>() } }));
 	}
 

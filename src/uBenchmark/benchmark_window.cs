@@ -560,10 +560,11 @@ public partial class benchmark_window : Form {
 		var index_min = (uint)(res._res_vec.Count * 0.01f);
 		res._time_min = res._res_vec[(int)index_min];
 		uint avg_fps = 0;
-		// The first and last 25 samples are skipped, the same trim the chart uses. Values inside
-		// that range are clamped to the 1%/99% limits before being summed. The bound is computed
-		// as a long, so with fewer than 26 samples the loop simply does not run.
-		for (var f = 25U; f < res._res_vec.Count - 25L; f++) {
+		// With more than 50 samples the first and last 25 are skipped, the same trim the chart uses;
+		// with 50 or fewer all are kept. Values inside that range are clamped to the 1%/99% limits
+		// before being summed, and the sum is divided by their number.
+		var trim = res._res_vec.Count > 50 ? 25 : 0;
+		for (var f = (uint)trim; f < res._res_vec.Count - trim; f++) {
 			var r = res;
 			var time_max_local = r._time_max;
 			if (res._res_vec[(int)f] > time_max_local)
@@ -574,7 +575,7 @@ public partial class benchmark_window : Form {
 				l._res_vec[(int)f] = time_min_local;
 			avg_fps += res._res_vec[(int)f];
 		}
-		var avg_fps_status = avg_fps / (uint)(res._res_vec.Count - 50);
+		var avg_fps_status = avg_fps / (uint)(res._res_vec.Count - 2 * trim);
 		res._time_avg = avg_fps_status;
 	}
 
