@@ -61,6 +61,12 @@ public class WindowTests {
 			Assert.False(w.control<Button>("btnDeletePreset").Enabled);
 			w.control<ComboBox>("cbQuality").SelectedIndex = 0;
 			Assert.False(w.control<Button>("btnSavePreset").Enabled);
+			// Ultra had the same SSAA as Extreme, and keeps it
+			w.control<ComboBox>("cbSSAA").SelectedIndex = 0;
+			w.select("Ultra");
+			Assert.Equal("4x", w.control<ComboBox>("cbSSAA").SelectedItem.ToString());
+			w.select("Extreme");
+			Assert.Equal("Off", w.control<ComboBox>("cbSSAA").SelectedItem.ToString());
 
 			w.control<Button>("btnClonePreset").PerformClick();
 			var copy = w.selected();
