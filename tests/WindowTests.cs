@@ -114,10 +114,15 @@ public class WindowTests {
 			Assert.Equal(7, w.presets().Items.Count);
 			Assert.Equal(1u, listed._runs);
 
+			// the copy shares Ultra's resolution until the replace gives it the file's
+			var smallest = (params_resolution)w.control<ComboBox>("cbResolution").Items[0];
+			other._resolution = new params_resolution(smallest._res_width, smallest._res_height, 0);
 			Assert.True(other.save(file));
 			Assert.Equal(1, open("Yes"));
 			Assert.Equal(7, w.presets().Items.Count);
 			Assert.NotEqual(0, listed.op_Equality(other));
+			w.select("Ultra");
+			Assert.Equal("1920 x 1080", w.control<ComboBox>("cbResolution").SelectedItem.ToString());
 
 			other._name = "Opened";
 			Assert.True(other.save(file));

@@ -1468,9 +1468,7 @@ public partial class benchmark_window : Form {
 			if (MessageBox.Show("Replace old preset [" + h._name + "]?", "Warning", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
 				return;
 			h._dx_api = b._dx_api;
-			h._resolution._res_height = b._resolution._res_height;
-			h._resolution._res_width = b._resolution._res_width;
-			h._resolution._res_index = b._resolution._res_index;
+			h._resolution = b._resolution;
 			h._quality = b._quality;
 			h._texture_filtering = b._texture_filtering;
 			h._physx = b._physx;
