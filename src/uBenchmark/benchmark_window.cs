@@ -1736,11 +1736,7 @@ public partial class benchmark_window : Form {
 		var b = (params_base)this.cbSSAA.Items[this.cbSSAA.SelectedIndex];
 		var i = h._ssaa;
 		if (i._res_index != b._res_index || i._res_name != b._res_name || h._ssaa._res_val != b._res_val) {
-			// the preset's own entry, since the old one may be the list's, shared with other presets
-			h._ssaa = new params_base();
-			h._ssaa._res_name = b._res_name;
-			h._ssaa._res_val = b._res_val;
-			h._ssaa._res_index = b._res_index;
+			h._ssaa = b;
 			// The preset is reassigned to its own slot so that the ListBox refreshes its entry.
 			this.lbPresets.Items[this.lbPresets.SelectedIndex] = h;
 			this.mark_preset_unsaved((uint)this.lbPresets.SelectedIndex);
