@@ -443,54 +443,54 @@ internal partial class Module1
         zi((bu._Bxty*)buffer);
     }
 
-    internal static unsafe uint vn(d3d_api_checker* dac)
+    internal static unsafe uint get_d3d_api(d3d_api_checker* dac)
     {
-        return (uint)(*(int*)dac);
+        return (uint)dac->_api;
     }
 
-    internal static unsafe void vq(stub_DX11* stub)
+    internal static unsafe void destroy_stub_DX11(stub_DX11* stub)
     {
-        vo(stub);
+        release_stub_DX11(stub);
     }
 
-    internal static unsafe void vw(stub_DirectX12* stub)
+    internal static unsafe void destroy_stub_DirectX12(stub_DirectX12* stub)
     {
-        vu(stub);
+        release_stub_DirectX12(stub);
     }
 
     // DirectX 12 check: 0 when Direct3D 12 makes a device (feature level 11_0) on the default
     // adapter, else its error code.
-    internal static unsafe int vx()
+    internal static unsafe int check_directx12()
     {
         stub_DirectX12 stub = default;
         Guid iid = new Guid("189819f1-1db6-4b57-be54-1821339b85f7"); // IID_ID3D12Device
         ID3D12Device* device = null;
-        int status = D3D12CreateDevice(null, 0xb000, &iid, wq(&device));
-        wc(&stub._device, device);
-        vw(&stub);
+        int status = D3D12CreateDevice(null, 0xb000, &iid, out_ptr(&device));
+        attach(&stub._device, device);
+        destroy_stub_DirectX12(&stub);
         return status < 0 ? status : 0;
     }
 
     // DirectX 11 check: 0 when Direct3D 11 makes a hardware device on the default adapter, else its
     // error code.
-    internal static unsafe int vr()
+    internal static unsafe int check_directx11()
     {
         stub_DX11 stub = default;
         ID3D11Device* device = null;
         ID3D11DeviceContext* context = null;
         int status = D3D11CreateDevice(null, 1, null, 0, null, 0, 7, &device, null, &context);
-        wk(&stub._device, device);
-        wi(&stub._context, context);
-        vq(&stub);
+        attach(&stub._device, device);
+        attach(&stub._context, context);
+        destroy_stub_DX11(&stub);
         return status < 0 ? status : 0;
     }
 
-    internal static unsafe void vu(stub_DirectX12* stub)
+    internal static unsafe void release_stub_DirectX12(stub_DirectX12* stub)
     {
         com_release((void**)&stub->_device);
     }
 
-    internal static unsafe void vo(stub_DX11* stub)
+    internal static unsafe void release_stub_DX11(stub_DX11* stub)
     {
         com_release((void**)&stub->_context);
         com_release((void**)&stub->_device);
@@ -507,15 +507,14 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe d3d_api_checker* wa(d3d_api_checker* dac)
+    internal static unsafe d3d_api_checker* check_d3d_api(d3d_api_checker* dac)
     {
-        *(int*)dac = 4;
-        int status = vx();
+        dac->_api = 4;
+        int status = check_directx12();
         if (status != 0)
         {
-            *(int*)dac = status;
-            status = vr();
-            d3d_api_checker* target = dac;
+            dac->_api = status;
+            status = check_directx11();
             int value;
             if (status == 0)
             {
@@ -525,68 +524,68 @@ internal partial class Module1
             {
                 value = status;
             }
-            *(int*)target = value;
+            dac->_api = value;
         }
         else
         {
-            *(int*)dac = 3;
+            dac->_api = 3;
         }
         return dac;
     }
 
-    internal static unsafe cx* wc(cx* dpc, ID3D12Device* device)
+    internal static unsafe ID3D12Device_ptr* attach(ID3D12Device_ptr* dpc, ID3D12Device* device)
     {
         *(long*)dpc = (long)device;
         return dpc;
     }
 
-    internal static unsafe cw* we(cw* dmc, IDXGIAdapter1* adapter)
+    internal static unsafe IDXGIAdapter1_ptr* attach(IDXGIAdapter1_ptr* dmc, IDXGIAdapter1* adapter)
     {
         *(long*)dmc = (long)adapter;
         return dmc;
     }
 
-    internal static unsafe cv* wg(cv* dfc, IDXGIFactory4* factory)
+    internal static unsafe IDXGIFactory4_ptr* attach(IDXGIFactory4_ptr* dfc, IDXGIFactory4* factory)
     {
         *(long*)dfc = (long)factory;
         return dfc;
     }
 
-    internal static unsafe cy* wi(cy* dc, ID3D11DeviceContext* device_ctx)
+    internal static unsafe ID3D11DeviceContext_ptr* attach(ID3D11DeviceContext_ptr* dc, ID3D11DeviceContext* device_ctx)
     {
         *(long*)dc = (long)device_ctx;
         return dc;
     }
 
-    internal static unsafe cz* wk(cz* dmc, ID3D11Device* device)
+    internal static unsafe ID3D11Device_ptr* attach(ID3D11Device_ptr* dmc, ID3D11Device* device)
     {
         *(long*)dmc = (long)device;
         return dmc;
     }
 
-    internal static unsafe ct* wm(ct* da, IDXGIAdapter* adapter)
+    internal static unsafe IDXGIAdapter_ptr* attach(IDXGIAdapter_ptr* da, IDXGIAdapter* adapter)
     {
         *(long*)da = (long)adapter;
         return da;
     }
 
-    internal static unsafe cs* wo(cs* df, IDXGIFactory* factory)
+    internal static unsafe IDXGIFactory_ptr* attach(IDXGIFactory_ptr* df, IDXGIFactory* factory)
     {
         *(long*)df = (long)factory;
         return df;
     }
 
-    internal static unsafe void** wp(IDXGIFactory4** pp)
+    internal static unsafe void** out_ptr(IDXGIFactory4** pp)
     {
         return (void**)pp;
     }
 
-    internal static unsafe void** wq(ID3D12Device** pp)
+    internal static unsafe void** out_ptr(ID3D12Device** pp)
     {
         return (void**)pp;
     }
 
-    internal static unsafe string ws(sbyte* @string)
+    internal static unsafe string to_string(sbyte* @string)
     {
         string result;
         if (@string == null)
@@ -689,13 +688,13 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe benchmarks_results* ww(benchmarks_results* results)
+    internal static unsafe benchmarks_results* construct_benchmarks_results(benchmarks_results* results)
     {
         zx((it*)results);
         return results;
     }
 
-    internal static unsafe void wx(benchmarks_results* benchmarks_results)
+    internal static unsafe void destroy_benchmarks_results(benchmarks_results* benchmarks_results)
     {
         zw((it*)benchmarks_results);
     }

@@ -57,16 +57,16 @@ internal struct d3d_api_checker {
 }
 
 /// <summary>
-/// What the DirectX 12 check creates: the device, released by Module1.vu.
+/// What the DirectX 12 check creates: the device, released by Module1.release_stub_DirectX12.
 /// </summary>
 internal struct stub_DirectX12 {
-	internal cx _device;
+	internal ID3D12Device_ptr _device;
 }
 
 /// <summary>
-/// What the DirectX 11 check creates: the device and its context, released by Module1.vo.
+/// What the DirectX 11 check creates: the device and its context, released by Module1.release_stub_DX11.
 /// </summary>
 internal struct stub_DX11 {
-	internal cz _device;
-	internal cy _context;
+	internal ID3D11Device_ptr _device;
+	internal ID3D11DeviceContext_ptr _context;
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Windows SDK and DirectX types that Module1 names. The structs that a called
 // Windows function fills or reads (_PROCESS_INFORMATION, _STARTUPINFOA, _devicemodeW) have that
-// function's real layout; the others are opaque. cs..cz hold one COM interface pointer each, as
-// Module1.wc..wo store it.
+// function's real layout; the others are opaque. Each *_ptr holds one COM interface pointer, as
+// Module1.attach stores it.
 internal struct HWND__ {
 }
 
@@ -96,30 +96,30 @@ internal struct IDXGIAdapter {
 internal struct IDXGIAdapter1 {
 }
 
-internal unsafe struct cs {
+internal unsafe struct IDXGIFactory_ptr {
 	internal IDXGIFactory* _ptr;
 }
 
-internal unsafe struct ct {
+internal unsafe struct IDXGIAdapter_ptr {
 	internal IDXGIAdapter* _ptr;
 }
 
-internal unsafe struct cv {
+internal unsafe struct IDXGIFactory4_ptr {
 	internal IDXGIFactory4* _ptr;
 }
 
-internal unsafe struct cw {
+internal unsafe struct IDXGIAdapter1_ptr {
 	internal IDXGIAdapter1* _ptr;
 }
 
-internal unsafe struct cx {
+internal unsafe struct ID3D12Device_ptr {
 	internal ID3D12Device* _ptr;
 }
 
-internal unsafe struct cy {
+internal unsafe struct ID3D11DeviceContext_ptr {
 	internal ID3D11DeviceContext* _ptr;
 }
 
-internal unsafe struct cz {
+internal unsafe struct ID3D11Device_ptr {
 	internal ID3D11Device* _ptr;
 }

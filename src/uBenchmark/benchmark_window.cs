@@ -174,7 +174,7 @@ public partial class benchmark_window : Form {
 	unsafe private void benchmark_window_Load(object sender, EventArgs e) {
 		d3d_api_checker dac;
 		this._min_api = 2U;
-		this._top_api = Module1.vn(Module1.wa(&dac));
+		this._top_api = Module1.get_d3d_api(Module1.check_d3d_api(&dac));
 		fill_list(this.cbDirectX, dx_names, this._min_api, this._top_api);
 		fill_list(this.cbSSAA, ssaa_names, 0, (uint)ssaa_names.Length - 1);
 		fill_list(this.cbRtx, rtx_names, 0, (uint)rtx_names.Length - 1);
