@@ -114,13 +114,13 @@ public partial class benchmark_window : Form {
 	/// If the form fails to initialise, it is disposed before the exception leaves the constructor.
 	/// </summary>
 	public benchmark_window() {
-		bool w = false;
+		bool initialized = false;
 		try {
 			this.InitializeComponent();
 			this.update_params_access();
-			w = true;
+			initialized = true;
 		} finally {
-			if (!w)
+			if (!initialized)
 				base.Dispose(true);
 		}
 	}
@@ -131,34 +131,30 @@ public partial class benchmark_window : Form {
 	/// deleted or saved.
 	/// </summary>
 	private void update_params_access() {
-		var a = false;
+		var is_default = false;
 		if (this.lbPresets.SelectedIndex != -1)
-			a = ((bench_params)this.lbPresets.Items[this.lbPresets.SelectedIndex]).is_default();
-		var f = (byte)(this.lbPresets.Items.Count > 0 ? 1 : 0);
-		this.btnRunAll.Enabled = Convert.ToBoolean(f);
-		var v = (byte)(this.lbPresets.SelectedIndex < 0 ? 0 : 1);
-		var w = Convert.ToBoolean(v);
-		this.btnRun.Enabled = w;
-		this.grpParams.Enabled = w;
-		this.btnDeletePreset.Enabled = w;
-		this.btnClonePreset.Enabled = w;
-		this.btnSavePreset.Enabled = w;
-		if (w) {
-			var b = (bench_params)this.lbPresets.Items[this.lbPresets.SelectedIndex];
+			is_default = ((bench_params)this.lbPresets.Items[this.lbPresets.SelectedIndex]).is_default();
+		this.btnRunAll.Enabled = this.lbPresets.Items.Count > 0;
+		var selected = this.lbPresets.SelectedIndex >= 0;
+		this.btnRun.Enabled = selected;
+		this.grpParams.Enabled = selected;
+		this.btnDeletePreset.Enabled = selected;
+		this.btnClonePreset.Enabled = selected;
+		this.btnSavePreset.Enabled = selected;
+		if (selected) {
+			var bp = (bench_params)this.lbPresets.Items[this.lbPresets.SelectedIndex];
 			// The first DirectX entry is used as the fallback when a preset's API is below
 			// _min_api. A new params_base is used if the list is empty.
-			params_base c = this.cbDirectX.Items is object && this.cbDirectX.Items.Count > 0 ? (params_base)this.cbDirectX.Items[0] : new params_base();
-			if (b._dx_api._res_val < this._min_api)
-				b._dx_api = c;
+			params_base first_dx = this.cbDirectX.Items is object && this.cbDirectX.Items.Count > 0 ? (params_base)this.cbDirectX.Items[0] : new params_base();
+			if (bp._dx_api._res_val < this._min_api)
+				bp._dx_api = first_dx;
 			// Tessellation is selectable only when the API value is 2 or more.
-			var d = (byte)(b._dx_api._res_val < 2U ? 0 : 1);
-			this.cbTesselation.Enabled = Convert.ToBoolean(d);
+			this.cbTesselation.Enabled = bp._dx_api._res_val >= 2U;
 			// Save is enabled only while the preset has unsaved changes.
-			d = (byte)(b._saved ? 0 : 1);
-			this.btnSavePreset.Enabled = Convert.ToBoolean(d);
+			this.btnSavePreset.Enabled = !bp._saved;
 		}
 
-		if (a) {
+		if (is_default) {
 			this.btnDeletePreset.Enabled = false;
 			this.btnSavePreset.Enabled = false;
 		}
@@ -269,8 +265,7 @@ public partial class benchmark_window : Form {
 	}
 
 	private void ui_state_change(int state) {
-		var a = (byte)(state == 0 ? 0 : 1);
-		this.Enabled = Convert.ToBoolean(a);
+		this.Enabled = state != 0;
 	}
 
 	/// <summary>
@@ -325,10 +320,10 @@ public partial class benchmark_window : Form {
 		// Return If no presets loaded
 		if (!this._form_loaded)
 			return;
-		var aa = false;
+		var is_default = false;
 		if (this.lbPresets.SelectedIndex != -1)
-			aa = ((bench_params)this.lbPresets.Items[this.lbPresets.SelectedIndex]).is_default();
-		((bench_params)this.lbPresets.Items[(int)index])._saved = aa;
+			is_default = ((bench_params)this.lbPresets.Items[this.lbPresets.SelectedIndex]).is_default();
+		((bench_params)this.lbPresets.Items[(int)index])._saved = is_default;
 		this.update_params_access();
 	}
 
