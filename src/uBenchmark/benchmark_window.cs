@@ -274,21 +274,18 @@ public partial class benchmark_window : Form {
 	/// unsaved only if the API or the resolution actually changed.
 	/// </summary>
 	private void check_supported_api_and_resolutions(bench_params bp) {
-		var res = bp._resolution;
-		var backResolution = new params_resolution(res._res_width, res._res_height, res._res_index);
+		var backResolution = new params_resolution(bp._resolution._res_width, bp._resolution._res_height, bp._resolution._res_index);
 		try {
 			var back_dx_item = bp._dx_api._res_val;
 			// load lists from gui
-			var dx_items = this.cbDirectX.Items is object && this.cbDirectX.Items.Count > 0 ? (params_base)this.cbDirectX.Items[this.cbDirectX.Items.Count - 1] : new params_base();
+			var last_dx = this.cbDirectX.Items is object && this.cbDirectX.Items.Count > 0 ? (params_base)this.cbDirectX.Items[this.cbDirectX.Items.Count - 1] : new params_base();
 			// check api
-			var selectableApi = _top_api;
-			if (bp._dx_api._res_val > selectableApi)
-				bp._dx_api = dx_items;
+			if (bp._dx_api._res_val > _top_api)
+				bp._dx_api = last_dx;
 			// check resolution
-			for (int x = 0, loopTo = this.cbResolution.Items.Count - 1; x <= loopTo; x++) {
+			for (int x = 0; x < this.cbResolution.Items.Count; x++) {
 				var res_item = (params_resolution)this.cbResolution.Items[x];
-				res = bp._resolution;
-				if (res._res_width == res_item._res_width && res._res_height == res_item._res_height) {
+				if (bp._resolution._res_width == res_item._res_width && bp._resolution._res_height == res_item._res_height) {
 					bp._resolution._res_index = (uint)x;
 					break;
 				}
@@ -302,8 +299,7 @@ public partial class benchmark_window : Form {
 				}
 			}
 
-			var resl = bp._resolution;
-			if (backResolution._res_width == resl._res_width && backResolution._res_height == resl._res_height && backResolution._res_index == resl._res_index && back_dx_item == bp._dx_api._res_val) {
+			if (backResolution._res_width == bp._resolution._res_width && backResolution._res_height == bp._resolution._res_height && backResolution._res_index == bp._resolution._res_index && back_dx_item == bp._dx_api._res_val) {
 				return;
 			}
 
@@ -550,28 +546,23 @@ public partial class benchmark_window : Form {
 	private static void prepare_res_percentile(ref percentile_helper res) {
 		res._res_vec.Sort();
 		// calculate average and exclude 99th percentil and 1th percentile
-		var index_max = (uint)(res._res_vec.Count * 0.99f);
-		res._time_max = res._res_vec[(int)index_max];
-		var index_min = (uint)(res._res_vec.Count * 0.01f);
-		res._time_min = res._res_vec[(int)index_min];
-		uint avg_fps = 0;
+		var index_max = (int)(res._res_vec.Count * 0.99f);
+		res._time_max = res._res_vec[index_max];
+		var index_min = (int)(res._res_vec.Count * 0.01f);
+		res._time_min = res._res_vec[index_min];
+		uint time_sum = 0;
 		// With more than 50 samples the first and last 25 are skipped, the same trim the chart uses;
 		// with 50 or fewer all are kept. Values inside that range are clamped to the 1%/99% limits
 		// before being summed, and the sum is divided by their number.
 		var trim = res._res_vec.Count > 50 ? 25 : 0;
-		for (var f = (uint)trim; f < res._res_vec.Count - trim; f++) {
-			var r = res;
-			var time_max_local = r._time_max;
-			if (res._res_vec[(int)f] > time_max_local)
-				r._res_vec[(int)f] = time_max_local;
-			var l = res;
-			var time_min_local = l._time_min;
-			if (res._res_vec[(int)f] < time_min_local)
-				l._res_vec[(int)f] = time_min_local;
-			avg_fps += res._res_vec[(int)f];
+		for (var f = trim; f < res._res_vec.Count - trim; f++) {
+			if (res._res_vec[f] > res._time_max)
+				res._res_vec[f] = res._time_max;
+			if (res._res_vec[f] < res._time_min)
+				res._res_vec[f] = res._time_min;
+			time_sum += res._res_vec[f];
 		}
-		var avg_fps_status = avg_fps / (uint)(res._res_vec.Count - 2 * trim);
-		res._time_avg = avg_fps_status;
+		res._time_avg = time_sum / (uint)(res._res_vec.Count - 2 * trim);
 	}
 
 	unsafe public static void SaveAllRes(bench_params bp_src, benchmarks_results* b, string folder_path) {
@@ -1729,8 +1720,7 @@ public partial class benchmark_window : Form {
 		Debug.Assert(this.cbSSAA.SelectedIndex >= 0);
 		var h = (bench_params)this.lbPresets.Items[this.lbPresets.SelectedIndex];
 		var b = (params_base)this.cbSSAA.Items[this.cbSSAA.SelectedIndex];
-		var i = h._ssaa;
-		if (i._res_index != b._res_index || i._res_name != b._res_name || h._ssaa._res_val != b._res_val) {
+		if (h._ssaa._res_index != b._res_index || h._ssaa._res_name != b._res_name || h._ssaa._res_val != b._res_val) {
 			h._ssaa = b;
 			// The preset is reassigned to its own slot so that the ListBox refreshes its entry.
 			this.lbPresets.Items[this.lbPresets.SelectedIndex] = h;
