@@ -389,10 +389,10 @@ public partial class benchmark_window : Form {
 	private void load_default_presets() {
 		var upscale_res = 2;
 		var max_shading_rate = 4;
-		var bp0 = new bench_params("RTX", (params_resolution)this.cbResolution.Items[Module1.GetIndexOfNearestResolution(this.cbResolution, 1920, 1080)], (params_base)this.cbSSAA.Items[this.cbSSAA.Items.Count - 1], (params_base)this.cbDirectX.Items[this.cbDirectX.Items.Count - 1], (params_base)this.cbRtx.Items[this.cbRtx.Items.Count - 2], (params_base)this.cbVSync.Items[0], (uint)(this.cbQuality.Items.Count - 2), (uint)(this.cbTextureFiltering.Items.Count - 1), (uint)(this.cbTesselation.Items.Count - 1), (uint)(this.cbPhysX.Items.Count - 1), (uint)(this.cbDlss.Items.Count - 1), (uint)(this.cbMotionBlur.Items.Count - 2), (uint)(this.cbFur.Items.Count - 1), 100, 0, 1);
+		var rtx = new bench_params("RTX", (params_resolution)this.cbResolution.Items[Module1.GetIndexOfNearestResolution(this.cbResolution, 1920, 1080)], (params_base)this.cbSSAA.Items[this.cbSSAA.Items.Count - 1], (params_base)this.cbDirectX.Items[this.cbDirectX.Items.Count - 1], (params_base)this.cbRtx.Items[this.cbRtx.Items.Count - 2], (params_base)this.cbVSync.Items[0], (uint)(this.cbQuality.Items.Count - 2), (uint)(this.cbTextureFiltering.Items.Count - 1), (uint)(this.cbTesselation.Items.Count - 1), (uint)(this.cbPhysX.Items.Count - 1), (uint)(this.cbDlss.Items.Count - 1), (uint)(this.cbMotionBlur.Items.Count - 2), (uint)(this.cbFur.Items.Count - 1), 100, 0, 1);
 		if (this._top_api == 3U) {
-			bp0.is_default(true);
-			this.lbPresets.Items.Add(bp0);
+			rtx.is_default(true);
+			this.lbPresets.Items.Add(rtx);
 		}
 		var new_val = this.numShadingRate.Maximum / upscale_res;
 		var extreme = new bench_params("Extreme", (params_resolution)this.cbResolution.Items[Module1.GetIndexOfNearestResolution(this.cbResolution, 1920, 1080)], (params_base)this.cbSSAA.Items[this.cbSSAA.Items.Count - 1], (params_base)this.cbDirectX.Items[this.cbDirectX.Items.Count - 1], (params_base)this.cbRtx.Items[0], (params_base)this.cbVSync.Items[0], (uint)(this.cbQuality.Items.Count - 1), (uint)(this.cbTextureFiltering.Items.Count - 1), (uint)(this.cbTesselation.Items.Count - 1), (uint)(this.cbPhysX.Items.Count - 1), 0, (uint)(this.cbMotionBlur.Items.Count - 2), (uint)(this.cbFur.Items.Count - 1), Convert.ToUInt32(new_val), 0, 1);
@@ -407,13 +407,13 @@ public partial class benchmark_window : Form {
 		high.is_default(true);
 		this.lbPresets.Items.Add(high);
 		new_val = this.numShadingRate.Maximum / max_shading_rate;
-		var low = new bench_params("Normal", (params_resolution)this.cbResolution.Items[Module1.GetIndexOfNearestResolution(this.cbResolution, 1920, 1080)], (params_base)this.cbSSAA.Items[this.cbSSAA.Items.Count - 3], (params_base)this.cbDirectX.Items[this.cbDirectX.Items.Count - 1], (params_base)this.cbRtx.Items[0], (params_base)this.cbVSync.Items[0], (uint)(this.cbQuality.Items.Count - 4), 0, (uint)(this.cbTesselation.Items.Count - 1), (uint)(this.cbPhysX.Items.Count - 1), 0, 0, 0, Convert.ToUInt32(new_val), 0, 1);
+		var normal = new bench_params("Normal", (params_resolution)this.cbResolution.Items[Module1.GetIndexOfNearestResolution(this.cbResolution, 1920, 1080)], (params_base)this.cbSSAA.Items[this.cbSSAA.Items.Count - 3], (params_base)this.cbDirectX.Items[this.cbDirectX.Items.Count - 1], (params_base)this.cbRtx.Items[0], (params_base)this.cbVSync.Items[0], (uint)(this.cbQuality.Items.Count - 4), 0, (uint)(this.cbTesselation.Items.Count - 1), (uint)(this.cbPhysX.Items.Count - 1), 0, 0, 0, Convert.ToUInt32(new_val), 0, 1);
+		normal.is_default(true);
+		this.lbPresets.Items.Add(normal);
+		new_val = this.numShadingRate.Minimum;
+		var low = new bench_params("Low", (params_resolution)this.cbResolution.Items[Module1.GetIndexOfNearestResolution(this.cbResolution, 1920, 1080)], (params_base)this.cbSSAA.Items[this.cbSSAA.Items.Count - 3], (params_base)this.cbDirectX.Items[this.cbDirectX.Items.Count - 1], (params_base)this.cbRtx.Items[0], (params_base)this.cbVSync.Items[0], 0, 0, 0, 0, 0, 0, 0, Convert.ToUInt32(new_val), 0, 1);
 		low.is_default(true);
 		this.lbPresets.Items.Add(low);
-		new_val = this.numShadingRate.Minimum;
-		var min = new bench_params("Low", (params_resolution)this.cbResolution.Items[Module1.GetIndexOfNearestResolution(this.cbResolution, 1920, 1080)], (params_base)this.cbSSAA.Items[this.cbSSAA.Items.Count - 3], (params_base)this.cbDirectX.Items[this.cbDirectX.Items.Count - 1], (params_base)this.cbRtx.Items[0], (params_base)this.cbVSync.Items[0], 0, 0, 0, 0, 0, 0, 0, Convert.ToUInt32(new_val), 0, 1);
-		min.is_default(true);
-		this.lbPresets.Items.Add(min);
 	}
 
 	/// <summary>
