@@ -669,8 +669,8 @@ public partial class benchmark_window : Form {
 		if (!System.IO.Directory.Exists(res_curr_dir))
 			System.IO.Directory.CreateDirectory(res_curr_dir);
 		// save results in txt
-		var res_idx = System.IO.File.CreateText(path + "\\res_csv.csv");
-		res_idx.Write("frame, fps, time\n");
+		var csv = System.IO.File.CreateText(path + "\\res_csv.csv");
+		csv.Write("frame, fps, time\n");
 
 		// create svg
 		if (br->size() > run && br->at(run)->_size > 75UL) {
@@ -679,30 +679,30 @@ public partial class benchmark_window : Form {
 			traceFillGroupNode.SetAttribute("fill", "url(#GradientRedGreen)");
 			traceFillGroupNode.SetAttribute("stroke-width", "1");
 			var pathData = xml_doc.CreateElement("path");
-			var l = 0.0f;
+			var elapsed_time = 0.0f;
 			// setup time stretch
 			// this will be used to determine number of instances in graph
-			var xConvertFactor = (float)(3700.0 / (bench_time + 0));
+			var xConvertFactor = (float)(3700.0 / bench_time);
 			// set y scale
 			// this will be used to set height of each time instance in graph
-			var yConvertFactor = (float)(2260.0 / (max_fps + 0.0));
+			var yConvertFactor = (float)(2260.0 / max_fps);
 			var i = 25U;
 			// save res to txt
 			for (var index = 25UL; index < br->at(run)->_size - 25UL; index++) {
 				// The stored timing is divided by 1,000,000 to give seconds, since the next line
 				// takes its reciprocal as FPS.
-				var time = (float)((uint)br->at(run)->_offset_of_timing[(int)index] / 1000000.0);
+				var time = (float)(br->at(run)->_offset_of_timing[(int)index] / 1000000.0);
 				var fps = (float)(1.0 / time);
 				// the first point starts the line at the left edge, at the same height scale as the others
 				if (i == 25U) {
 					pathString = " M " + Convert.ToString(400, ci) + " " + Convert.ToString(2720.0f - fps * yConvertFactor, ci) + " L ";
 				} else {
-					l += time;
-					pathString += Convert.ToString(l * xConvertFactor + 400, ci) + " " + Convert.ToString(2720.0f - fps * yConvertFactor, ci) + " ";
+					elapsed_time += time;
+					pathString += Convert.ToString(elapsed_time * xConvertFactor + 400, ci) + " " + Convert.ToString(2720.0f - fps * yConvertFactor, ci) + " ";
 				}
 
 				// CSV frame numbers start at 0 for the first kept sample, which is index 25.
-				res_idx.Write(Convert.ToString(i - 25U, ci) + ", " + Convert.ToString(fps, ci) + ", " + Convert.ToString(l, ci) + "\n");
+				csv.Write(Convert.ToString(i - 25U, ci) + ", " + Convert.ToString(fps, ci) + ", " + Convert.ToString(elapsed_time, ci) + "\n");
 				i++;
 			}
 
@@ -714,26 +714,26 @@ public partial class benchmark_window : Form {
 		}
 
 		// save results and close file
-		res_idx.Flush();
-		res_idx.Close();
+		csv.Flush();
+		csv.Close();
 		// A smaller label font is used for runs longer than 99 s, where there are more x labels to
 		// fit.
-		var rz_scale_val = 80;
+		var x_font_size = 80;
 		if (bench_time > 99f)
-			rz_scale_val = 50;
-		var pathString_beta = string.Empty;
-		var pathString_alpha = string.Empty;
+			x_font_size = 50;
+		var xGridPath = string.Empty;
+		var xPinsPath = string.Empty;
 		// left margin
 		var last_x_index = 400.0f;
 		// One x tick every 5 seconds. For example, bench_time 60 gives 3700/12 ≈ 308.33 units per
 		// tick, producing labels 0, 5, …, 55. Because this is a do-while, label 0 is always
 		// emitted.
-		var x_axis_chunks = (float)(3700.0 / ((bench_time + 0.0) / 5.0));
+		var x_axis_chunks = (float)(3700.0 / (bench_time / 5.0));
 		// create x group
 		var xAxisNumbersGroupNode = xml_doc.CreateElement("g");
 		xAxisNumbersGroupNode.SetAttribute("id", "xAxisNumbersGroupNode");
 		xAxisNumbersGroupNode.SetAttribute("font-family", "Times New Roman");
-		xAxisNumbersGroupNode.SetAttribute("font-size", Convert.ToString(rz_scale_val, ci));
+		xAxisNumbersGroupNode.SetAttribute("font-size", Convert.ToString(x_font_size, ci));
 		xAxisNumbersGroupNode.SetAttribute("text-anchor", "middle");
 
 		uint x_axis_val = 0;
@@ -744,11 +744,11 @@ public partial class benchmark_window : Form {
 			xAxisTextNode.AppendChild(xml_doc.CreateTextNode(Convert.ToString(x_axis_val, ci)));
 			xAxisNumbersGroupNode.AppendChild(xAxisTextNode);
 			// add grid path
-			pathString_beta += Module1.create_svg_line(last_x_index, 460.0f, last_x_index, 2720.0f);
+			xGridPath += Module1.create_svg_line(last_x_index, 460.0f, last_x_index, 2720.0f);
 			// add axis pin path
-			pathString_alpha += Module1.create_svg_line(last_x_index, 2770.0f, last_x_index, 2720.0f);
+			xPinsPath += Module1.create_svg_line(last_x_index, 2770.0f, last_x_index, 2720.0f);
 			// calcualte new chunk position
-			last_x_index = (float)(last_x_index + x_axis_chunks);
+			last_x_index = last_x_index + x_axis_chunks;
 			x_axis_val += 5U;
 		} while (last_x_index < 4100.0f);
 
@@ -758,7 +758,7 @@ public partial class benchmark_window : Form {
 		xGridPathNode.SetAttribute("fill", "none");
 		xGridPathNode.SetAttribute("stroke", "#C0C0FF");
 		xGridPathNode.SetAttribute("stroke-width", "5");
-		xGridPathNode.SetAttribute("d", pathString_beta);
+		xGridPathNode.SetAttribute("d", xGridPath);
 		xml_doc.DocumentElement.AppendChild(xGridPathNode);
 		// add axis path
 		var xAxisPathNode = xml_doc.CreateElement("path");
@@ -766,12 +766,12 @@ public partial class benchmark_window : Form {
 		xAxisPathNode.SetAttribute("fill", "none");
 		xAxisPathNode.SetAttribute("stroke", "#000000");
 		xAxisPathNode.SetAttribute("stroke-width", "7");
-		xAxisPathNode.SetAttribute("d", pathString_alpha);
+		xAxisPathNode.SetAttribute("d", xPinsPath);
 		xml_doc.DocumentElement.AppendChild(xAxisPathNode);
 		xml_doc.DocumentElement.AppendChild(xAxisNumbersGroupNode);
 		// setup FPS numbering
 		// here FPS chunks MUST be divided by 10
-		var y_axis_chunks = (float)(-2260.0 / ((max_fps + 0.0) / 10.0));
+		var y_axis_chunks = (float)(-2260.0 / (max_fps / 10.0));
 		var last_y_index = 2720.0f;
 		string yGridPath = string.Empty;
 		string yPinsPath = string.Empty;
@@ -790,7 +790,7 @@ public partial class benchmark_window : Form {
 			yAxisNumbersGroupNode.AppendChild(yAxisTextNode);
 			yGridPath += Module1.create_svg_line(400.0f, last_y_index, 4100.0f, last_y_index);
 			yPinsPath += Module1.create_svg_line(400.0f, last_y_index, 350.0f, last_y_index);
-			last_y_index = (float)(last_y_index + y_axis_chunks);
+			last_y_index = last_y_index + y_axis_chunks;
 			yVal += 10U;
 		} while (last_y_index > 460.0f);
 
@@ -817,14 +817,14 @@ public partial class benchmark_window : Form {
 		titleTextGroup.SetAttribute("font-weight", "bold");
 		titleTextGroup.SetAttribute("font-size", "120");
 		titleTextGroup.SetAttribute("text-anchor", "middle");
-		var storyTitle = xml_doc.CreateElement("text");
-		storyTitle.SetAttribute("id", "titleTextNode");
-		storyTitle.SetAttribute("x", "2160");
-		storyTitle.SetAttribute("y", "256");
-		storyTitle.SetAttribute("text-decoration", "underline");
+		var titleTextNode = xml_doc.CreateElement("text");
+		titleTextNode.SetAttribute("id", "titleTextNode");
+		titleTextNode.SetAttribute("x", "2160");
+		titleTextNode.SetAttribute("y", "256");
+		titleTextNode.SetAttribute("text-decoration", "underline");
 		// create graph title
-		storyTitle.AppendChild(xml_doc.CreateTextNode("METRO EXODUS FRAMERATE (" + "Benchmark" + ", Run " + Convert.ToString(run, ci) + ")"));
-		titleTextGroup.AppendChild(storyTitle);
+		titleTextNode.AppendChild(xml_doc.CreateTextNode("METRO EXODUS FRAMERATE (" + "Benchmark" + ", Run " + Convert.ToString(run, ci) + ")"));
+		titleTextGroup.AppendChild(titleTextNode);
 		xml_doc.DocumentElement.AppendChild(titleTextGroup);
 		// create x label group
 		var xAxisLabelTextGroup = xml_doc.CreateElement("g");
@@ -886,13 +886,13 @@ public partial class benchmark_window : Form {
 		xml_doc.DocumentElement.AppendChild(legendGroupNode);
 		// The axis lines are appended last so that they sit on top of the grid, the fill and the
 		// trace.
-		var x = xml_doc.CreateElement("path");
-		x.SetAttribute("shape-rendering", "crispEdges");
-		x.SetAttribute("fill", "none");
-		x.SetAttribute("stroke", "#000000");
-		x.SetAttribute("stroke-width", "12");
-		x.SetAttribute("d", Module1.create_svg_line(400.0f, 405.0f, 400.0f, 2775.0f) + Module1.create_svg_line(345.0f, 2720.0f, 4155.0f, 2720.0f));
-		xml_doc.DocumentElement.AppendChild(x);
+		var axesPathNode = xml_doc.CreateElement("path");
+		axesPathNode.SetAttribute("shape-rendering", "crispEdges");
+		axesPathNode.SetAttribute("fill", "none");
+		axesPathNode.SetAttribute("stroke", "#000000");
+		axesPathNode.SetAttribute("stroke-width", "12");
+		axesPathNode.SetAttribute("d", Module1.create_svg_line(400.0f, 405.0f, 400.0f, 2775.0f) + Module1.create_svg_line(345.0f, 2720.0f, 4155.0f, 2720.0f));
+		xml_doc.DocumentElement.AppendChild(axesPathNode);
 		// Overwrites any res_svg.svg already in the folder. The CSV file is also created fresh by
 		// CreateText.
 		xml_doc.Save(path + "\\res_svg.svg");
