@@ -47,7 +47,7 @@ public partial class benchmark_window : Form {
 	private static string[] ssaa_names = new string[] { "Off", "Auto", "0.5x", "2x", "3x", "4x" };
 	private static string[] motion_blur = new string[] { "Disabled", "Disabled", "Camera", "Camera + objects (DX10+)" };
 	private static string[] skin_shading = new string[] { "Disabled", "Disabled", "Simple", "Sub-scattering" };
-	private static string[] bump_mpping = new string[] { "Coarse", "Coarse", "Precise", "Precise" };
+	private static string[] bump_mapping = new string[] { "Coarse", "Coarse", "Precise", "Precise" };
 	private static string[] soft_particles = new string[] { "Disabled", "Disabled", "Enabled", "Enabled" };
 	private static string[] shadow_resolution = new string[] { "2.35 Mpix", "4.19 Mpix", "6.55 Mpix", "9.43 Mpix" };
 	private static string[] light_material_interaction = new string[] { "Normal", "Normal", "Normal", "Full" };
