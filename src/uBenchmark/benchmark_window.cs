@@ -333,50 +333,50 @@ public partial class benchmark_window : Form {
 	private void update_selected_preset() {
 		this.update_params_access();
 		if (this.lbPresets.SelectedIndex >= 0) {
-			var a = (bench_params)this.lbPresets.Items[this.lbPresets.SelectedIndex];
-			var b = a._dx_api._res_index;
-			if (this.cbDirectX.Items.Count > b)
-				this.cbDirectX.SelectedIndex = (int)b;
+			var bp = (bench_params)this.lbPresets.Items[this.lbPresets.SelectedIndex];
+			var dx_index = bp._dx_api._res_index;
+			if (this.cbDirectX.Items.Count > dx_index)
+				this.cbDirectX.SelectedIndex = (int)dx_index;
 			else
 				this.cbDirectX.SelectedIndex = this.cbDirectX.Items.Count - 1;
-			var c = a._resolution._res_index;
-			if (this.cbResolution.Items.Count > c)
-				this.cbResolution.SelectedIndex = (int)c;
+			var res_index = bp._resolution._res_index;
+			if (this.cbResolution.Items.Count > res_index)
+				this.cbResolution.SelectedIndex = (int)res_index;
 			else
 				this.cbResolution.SelectedIndex = this.cbResolution.Items.Count - 1;
-			var d = a._ssaa._res_index;
-			if (this.cbSSAA.Items.Count > d)
-				this.cbSSAA.SelectedIndex = (int)d;
+			var ssaa_index = bp._ssaa._res_index;
+			if (this.cbSSAA.Items.Count > ssaa_index)
+				this.cbSSAA.SelectedIndex = (int)ssaa_index;
 			else
 				this.cbSSAA.SelectedIndex = this.cbSSAA.Items.Count - 1;
-			var e = a._rtx._res_index;
-			if (this.cbRtx.Items.Count > e)
-				this.cbRtx.SelectedIndex = (int)e;
+			var rtx_index = bp._rtx._res_index;
+			if (this.cbRtx.Items.Count > rtx_index)
+				this.cbRtx.SelectedIndex = (int)rtx_index;
 			else
 				this.cbRtx.SelectedIndex = this.cbRtx.Items.Count - 1;
-			var f = a._vsync._res_index;
-			if (this.cbVSync.Items.Count > f)
-				this.cbVSync.SelectedIndex = (int)f;
+			var vsync_index = bp._vsync._res_index;
+			if (this.cbVSync.Items.Count > vsync_index)
+				this.cbVSync.SelectedIndex = (int)vsync_index;
 			else
 				this.cbVSync.SelectedIndex = this.cbVSync.Items.Count - 1;
 			// The preset takes its width and height from the entry actually selected, which may be
 			// the fallback.
-			var i = (params_resolution)this.cbResolution.Items[this.cbResolution.SelectedIndex];
-			a._resolution._res_width = i._res_width;
-			a._resolution._res_height = i._res_height;
-			this.cbQuality.SelectedIndex = (int)a._quality;
-			this.cbTextureFiltering.SelectedIndex = (int)a._texture_filtering;
-			this.cbMotionBlur.SelectedIndex = (int)a._blur_level;
-			this.cbPhysX.SelectedIndex = a._physx == 0U ? 0 : 1;
-			this.cbDlss.SelectedIndex = a._dlss == 0U ? 0 : 1;
-			this.cbFur.SelectedIndex = a._fur == 0U ? 0 : 1;
-			this.cbTesselation.SelectedIndex = (int)a._tesselation;
+			var selected_res = (params_resolution)this.cbResolution.Items[this.cbResolution.SelectedIndex];
+			bp._resolution._res_width = selected_res._res_width;
+			bp._resolution._res_height = selected_res._res_height;
+			this.cbQuality.SelectedIndex = (int)bp._quality;
+			this.cbTextureFiltering.SelectedIndex = (int)bp._texture_filtering;
+			this.cbMotionBlur.SelectedIndex = (int)bp._blur_level;
+			this.cbPhysX.SelectedIndex = bp._physx == 0U ? 0 : 1;
+			this.cbDlss.SelectedIndex = bp._dlss == 0U ? 0 : 1;
+			this.cbFur.SelectedIndex = bp._fur == 0U ? 0 : 1;
+			this.cbTesselation.SelectedIndex = (int)bp._tesselation;
 			// A scene index past the list is clamped to the last scene.
-			if (this.cbScene.Items is object && Convert.ToUInt32(this.cbScene.Items.Count) <= a._scene)
-				a._scene = Convert.ToUInt32(this.cbScene.Items.Count) - 1U;
-			this.cbScene.SelectedIndex = (int)a._scene;
-			this.numRuns.Value = a._runs;
-			this.numShadingRate.Value = a._shading_rate;
+			if (this.cbScene.Items is object && Convert.ToUInt32(this.cbScene.Items.Count) <= bp._scene)
+				bp._scene = Convert.ToUInt32(this.cbScene.Items.Count) - 1U;
+			this.cbScene.SelectedIndex = (int)bp._scene;
+			this.numRuns.Value = bp._runs;
+			this.numShadingRate.Value = bp._shading_rate;
 		}
 	}
 
